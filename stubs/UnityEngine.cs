@@ -159,10 +159,12 @@ namespace UnityEngine
         public static Action<int> build;
         internal static double time;
 
-        /// <summary>Ends the current scene's objects, builds scene index and starts its scripts.</summary>
+        /// <summary>
+        /// Ends the current scene's objects (out of objects, their updates and coroutines no longer
+        /// run), builds scene index and starts its scripts.
+        /// </summary>
         public static void Load(int index)
         {
-            foreach (var o in objects) foreach (var b in o.GetComponents<MonoBehaviour>()) b.routines.Clear();
             objects.Clear();
             Application.loadedLevel = index;
             build?.Invoke(index);
