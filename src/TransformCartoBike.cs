@@ -61,6 +61,8 @@ public class TransformCartoBike : MonoBehaviour
 
             bikeCamera.SetActive(true);
 
+            transformanim.SetActive(true);
+
             move = true;
             // The coroutine is started by its name string, so renaming movee breaks it silently.
             StartCoroutine("movee");

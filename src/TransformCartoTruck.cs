@@ -62,6 +62,8 @@ public class TransformCartoTruck : MonoBehaviour
 
             TuckCamera.SetActive(true);
 
+            transformanim.SetActive(true);
+
             move = true;
             // The coroutine is started by its name, so renaming movee breaks it silently.
             StartCoroutine("movee");

@@ -144,9 +144,8 @@ public class Jobs
     {
         Load(2, car: 1);
         BikeControl.startspeed = true;
-        Obj("CartoBikeEffect").SetActive(true);
         Transforms("CartoBike", "bike", "CartoBikeEffect",
-            new[] { "bike", "bikeCanvas", "bikeCamera" }, new[] { "car1", "carCanvas", "carCamera" });
+            new[] { "CartoBikeEffect", "bike", "bikeCanvas", "bikeCamera" }, new[] { "car1", "carCanvas", "carCamera" });
         Assert.True(TransformCartoBike.bikeOn);
         Assert.False(BikeControl.startspeed);
         Assert.True(Hidden("CartoBike"));
@@ -157,9 +156,8 @@ public class Jobs
     {
         Load(2);
         BikeControl.startspeed = true;
-        Obj("CartoTruckEffect").SetActive(true);
         Transforms("CartoTruck", "truck", "CartoTruckEffect",
-            new[] { "truck", "truckCanvas", "truckCamera" }, new[] { "car0", "carCanvas", "carCamera" });
+            new[] { "CartoTruckEffect", "truck", "truckCanvas", "truckCamera" }, new[] { "car0", "carCanvas", "carCamera" });
         Assert.False(BikeControl.startspeed);
         Assert.True(Hidden("CartoTruck"));
     }
