@@ -18,7 +18,7 @@ public class Trailer : MonoBehaviour {
 
 
 
-		Screen.sleepTimeout = (int) SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 	}
 	
 
