@@ -7,7 +7,7 @@ public class Destination : MonoBehaviour {
 
 
 	public Image Park;
-	private bool abc  = false;
+	private bool reached  = false;
 
 	public GameObject CameraCar;
 	public GameObject DestinationCamera;
@@ -21,7 +21,7 @@ public class Destination : MonoBehaviour {
 	void Start () {
 
 		Park.fillAmount = 0;
-		abc = false;
+		reached = false;
 		Park.enabled = false;
 
 	}
@@ -29,7 +29,7 @@ public class Destination : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		if (abc == true) {
+		if (reached == true) {
 
 			StartCoroutine("Completee");
 				}
@@ -42,7 +42,7 @@ public class Destination : MonoBehaviour {
 	void OnTriggerExit(Collider col)
 	{
 		if (col.gameObject.tag == "Player") {
-			abc = false;
+			reached = false;
 			Park.enabled = false;
 			Park.fillAmount = 0;
 				}
@@ -52,7 +52,7 @@ public class Destination : MonoBehaviour {
 	{
 
 		if (col.gameObject.tag == "Player"){
-			abc = true;
+			reached = true;
 			Park.enabled = true;
 			
 			
@@ -63,15 +63,15 @@ public class Destination : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// Update starts this every frame while abc is true, so abc is cleared before the first yield
-	/// to start it only once per entry.
+	/// Update starts this every frame while reached is true, so reached is cleared before the
+	/// first yield to start it only once per entry.
 	/// </summary>
 	IEnumerator Completee(){
 		
 		Time.timeScale = 0.5f;
 		DestinationCamera.SetActive (true);
 		CameraCar.SetActive (false);
-		abc = false;
+		reached = false;
 		Park.enabled = false;
 		Park.fillAmount = 0;
 
